@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Net;
+
+public class ipadd : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Depends on a Canvas object with an IPAddr child holding a Text component.
+        Text ipaddr = GameObject.Find("Canvas/IPAddr").GetComponent<Text>();
+        ipaddr.text = "IP:" + GetIPAddr();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    private string GetIPAddr()
+    {
+        // Blocks the calling thread until the external service answers, and the reply text is
+        // shown exactly as received.
+        WebClient wc = new WebClient();
+        string message = wc.DownloadString("http://icanhazip.com");
+        return message;
+    }
+}
