@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerCenter : MonoBehaviour
+{
+    public bool Center;
+}

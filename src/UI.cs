@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UI : MonoBehaviour
+{
+    public float playerX;
+
+    public void transformId(float x)
+    {
+        playerX = x;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class id : MonoBehaviour
+{
+    // 参加したプレイヤーの数。各プレイヤーは自分の番号として読む
+    public int idPlyer;
+
+    public void pulssId(int n)
+    {
+        idPlyer += n;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class txstMulti : MonoBehaviour
+{
+    public bool txstM;
+}

@@ -1,0 +1,109 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The scene is static state: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The host's part for the tests: the example level, frames, and what a job starts with.</summary>
+static class Play
+{
+    public static Level Level;
+
+    // The example level after its first frame, with the static flags set back.
+    public static Level Build()
+    {
+        Engine.Reset();
+        Goal.gameClear = false;
+        Player_Death.gameOverSP = false;
+        Level = Level.Build();
+        Engine.Step();
+        return Level;
+    }
+
+    // Presses Host as the menu's button does, and runs the frame in which the player starts.
+    public static Player Host()
+    {
+        Level.Menu.StartHost();
+        Engine.Step();
+        return GameObject.Find("Player(Clone)").GetComponent<Player>();
+    }
+
+    // Another player of the level's prefab, started as each player starts.
+    public static Player Join(string name, float x)
+    {
+        GameObject other = Object.Instantiate(Level.PlayerPrefab, new Vector3(x, 0, 0), Quaternion.Euler(0, 0, 0));
+        other.name = name;
+        other.GetComponent<Player>().enabled = true;
+        Engine.Step();
+        return other.GetComponent<Player>();
+    }
+
+    public static void Steps(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.Step();
+        }
+    }
+
+    public static void Press(string key)
+    {
+        Input.Hold(key);
+        Engine.Step();
+        Input.Hold();
+    }
+
+    // A solid 1x1 box standing on the ground at x.
+    public static GameObject Box(string name, float x, string tag = "Untagged")
+    {
+        GameObject box = new GameObject(name);
+        box.tag = tag;
+        box.transform.position = new Vector3(x, 0.5f, 0);
+        box.AddComponent<BoxCollider2D>();
+        return box;
+    }
+
+    // A bullet of the player's prefab, as CmdShot makes it.
+    public static BulletScript Bullet(Player player, int type, float x, float y)
+    {
+        GameObject bullet = Object.Instantiate(player.bullet, new Vector3(x, y, 0), Quaternion.Euler(0, 0, 0));
+        BulletScript script = bullet.GetComponent<BulletScript>();
+        script.playerScaleX = 1;
+        script.playerBulletType = type;
+        return script;
+    }
+
+    // Steps the player away, then puts it against the left side of the thing for two frames.
+    public static void Touch(Player player, GameObject thing)
+    {
+        player.transform.position = new Vector3(-10, 0, 0);
+        Engine.Step();
+        player.transform.position = new Vector3(thing.transform.position.x - 0.9f, 0, 0);
+        Steps(2);
+    }
+
+    // A command as the network would deliver it from a client.
+    public static void Command(object target, string name, params object[] args)
+    {
+        target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+    }
+
+    public static AudioSource Sound(GameObject go)
+    {
+        AudioSource source = go.AddComponent<AudioSource>();
+        return source;
+    }
+
+    // How many objects of this name the scene holds, renaming them as they are counted.
+    public static int Count(string name)
+    {
+        int count = 0;
+        for (GameObject found = GameObject.Find(name); found != null; found = GameObject.Find(name))
+        {
+            found.name = "counted " + name;
+            count++;
+        }
+        return count;
+    }
+}
