@@ -89,12 +89,6 @@ static class Play
         target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
     }
 
-    public static AudioSource Sound(GameObject go)
-    {
-        AudioSource source = go.AddComponent<AudioSource>();
-        return source;
-    }
-
     // How many objects of this name the scene holds, renaming them as they are counted.
     public static int Count(string name)
     {
