@@ -1,9 +1,4 @@
-using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -102,45 +97,8 @@ public class GameTests
     [Fact]
     public void IpAddressComesFromTheEchoService()
     {
-        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        string root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "stubs")))
-        {
-            root = Path.GetDirectoryName(root.TrimEnd('/'));
-        }
-        using Process echo = Process.Start("python3", Path.Combine(root, "stubs", "icanhazip.py") + " " + port);
-        IWebProxy proxy = WebRequest.DefaultWebProxy;
-        try
-        {
-            for (int i = 0; i < 50 && !Listening(port); i++)
-            {
-                System.Threading.Thread.Sleep(100);
-            }
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
-            Play.Build();
-            Assert.Equal("IP:127.0.0.1\n", GameObject.Find("Canvas/IPAddr").GetComponent<Text>().text);
-        }
-        finally
-        {
-            WebRequest.DefaultWebProxy = proxy;
-            echo.Kill();
-        }
-    }
-
-    static bool Listening(int port)
-    {
-        try
-        {
-            using TcpClient client = new TcpClient("127.0.0.1", port);
-            return true;
-        }
-        catch (SocketException)
-        {
-            return false;
-        }
+        Play.Build();
+        Assert.Equal("IP:127.0.0.1\n", GameObject.Find("Canvas/IPAddr").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -1,3 +1,8 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,6 +14,41 @@ using Xunit;
 static class Play
 {
     public static Level Level;
+
+    // ipadd asks the IP echo service: its stand-in runs on this machine, and a proxy setting sends
+    // every request there.
+    static Play()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        string root = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(root, "stubs")))
+        {
+            root = Path.GetDirectoryName(root.TrimEnd('/'));
+        }
+        Process echo = Process.Start("python3", Path.Combine(root, "stubs", "icanhazip.py") + " " + port);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => echo.Kill();
+        for (int i = 0; i < 50 && !Listening(port); i++)
+        {
+            System.Threading.Thread.Sleep(100);
+        }
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+    }
+
+    static bool Listening(int port)
+    {
+        try
+        {
+            using TcpClient client = new TcpClient("127.0.0.1", port);
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
+    }
 
     // The example level after its first frame, with the static flags set back.
     public static Level Build()
@@ -32,7 +72,7 @@ static class Play
     // Another player of the level's prefab, started as each player starts.
     public static Player Join(string name, float x)
     {
-        GameObject other = Object.Instantiate(Level.PlayerPrefab, new Vector3(x, 0, 0), Quaternion.Euler(0, 0, 0));
+        GameObject other = UnityEngine.Object.Instantiate(Level.PlayerPrefab, new Vector3(x, 0, 0), Quaternion.Euler(0, 0, 0));
         other.name = name;
         other.GetComponent<Player>().enabled = true;
         Engine.Step();
@@ -67,7 +107,7 @@ static class Play
     // A bullet of the player's prefab, as CmdShot makes it.
     public static BulletScript Bullet(Player player, int type, float x, float y)
     {
-        GameObject bullet = Object.Instantiate(player.bullet, new Vector3(x, y, 0), Quaternion.Euler(0, 0, 0));
+        GameObject bullet = UnityEngine.Object.Instantiate(player.bullet, new Vector3(x, y, 0), Quaternion.Euler(0, 0, 0));
         BulletScript script = bullet.GetComponent<BulletScript>();
         script.playerScaleX = 1;
         script.playerBulletType = type;
