@@ -56,6 +56,7 @@ public class Level
         GameObject bgmObject = Make("BGM", 0, 0);
         BGM bgm = bgmObject.AddComponent<BGM>();
         bgm.seSource = Sound(bgmObject, 120);
+        // The music plays from the start.
         bgm.seSource.PlayOneShot(bgm.seSource.clip);
         bgm.seClip = Clip(3);
 
@@ -175,7 +176,8 @@ public class Level
         return new AudioClip { length = seconds };
     }
 
-    // An AudioSource whose clip, if it has one, plays when its object joins the scene.
+    // An AudioSource with a clip of this length (none for 0), which a prefab's clone plays as it
+    // joins the scene.
     static AudioSource Sound(GameObject go, float seconds)
     {
         AudioSource source = go.AddComponent<AudioSource>();

@@ -78,11 +78,6 @@ namespace UnityEngine
             if (joinScene) Engine.roots.Add(this);
         }
 
-        internal bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
         public void SetActive(bool value) { activeSelf = value; }
 
         public T AddComponent<T>() where T : Component, new()

@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-        public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
     }
 
     public struct Vector3
@@ -38,12 +36,12 @@ namespace UnityEngine
         public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
 
-    // Only the angles are kept: the scene is flat, and z turns it.
+    // The scene is flat: only the turn about z is kept, in degrees.
     public struct Quaternion
     {
-        internal float x, y, z;
+        internal float z;
 
-        public static Quaternion Euler(float x, float y, float z) { return new Quaternion { x = x, y = y, z = z }; }
+        public static Quaternion Euler(float x, float y, float z) { return new Quaternion { z = z }; }
     }
 
     public struct Color
