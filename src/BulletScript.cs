@@ -3,7 +3,9 @@ using UnityEngine.Networking;
 
 public class BulletScript : NetworkBehaviour
 {
-    GameObject player;
+    // The player that fired it, set by CmdShot.
+    [SyncVar]
+    public GameObject player;
     Player playerScript;
 
     [SyncVar]
@@ -20,23 +22,23 @@ public class BulletScript : NetworkBehaviour
         if(!isLocalPlayer)
         {
             Debug.Log("ショット" + GetComponent<NetworkIdentity>().netId);
-            playerScript = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+            playerScript = player.GetComponent<Player>();
             // Runs before the type branches, which then replace the (playerScaleX, 1, 1) scale it
             // sets; swapping the order would lose the type size.
             CmdShotVector();
             Renderer renderer = gameObject.GetComponent<Renderer>();
             if(playerBulletType == 1)
             {
-                renderer.material.color = new Color(255, 1, 1, 1);//1stのとき
+                renderer.material.color = new Color(1, 0, 0, 1);//1stのとき
                 transform.localScale = new Vector2(playerScaleX * 3, 3);
                 gameObject.layer = LayerMask.NameToLayer("BigBullet");
             }else if(playerBulletType == 2){
-                renderer.material.color = new Color(1, 255, 255, 1);//2ndのとき
+                renderer.material.color = new Color(0, 1, 1, 1);//2ndのとき
                 transform.localScale = new Vector2(playerScaleX * 6, 6);
                 gameObject.layer = LayerMask.NameToLayer("BigBullet");
             }else if(playerBulletType == 3)
             {
-                renderer.material.color = new Color(255, 255, 255, 1);//3rtのとき
+                renderer.material.color = new Color(1, 1, 1, 1);//3rtのとき
                 transform.localScale = new Vector2(playerScaleX * 10, 10);
                 gameObject.layer = LayerMask.NameToLayer("BigBullet");
             }
@@ -91,7 +93,7 @@ public class BulletScript : NetworkBehaviour
 
     void BulletDestroy()
     {
-        // The shot is counted back on the Player found by tag in Start.
+        // The shot is counted back on the Player that fired it.
         playerScript.bulletCount++;
         Debug.Log(playerScript.bulletCount);
         Destroy(gameObject);

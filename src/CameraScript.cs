@@ -40,8 +40,9 @@ public class CameraScript : MonoBehaviour
         Vector2 pos = GameObject.FindGameObjectWithTag("Player").transform.position;
         pos.x = Mathf.Clamp(pos.x, min.x + 0.5f, max.x );
 
-        // This replaces the shifted x and also moves y to the player's y.
-        transform.position = pos;
+        // This replaces the shifted x and also moves y to the player's y; z stays, so the 2D
+        // objects stay in front of the camera.
+        transform.position = new Vector3(pos.x, pos.y, transform.position.z);
     
     }
 

@@ -26,8 +26,8 @@ public class ConnectControl: MonoBehaviour {
     }
 
     void Update() {
-        // Escape calls Disconnect whether or not a connection is running.
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // Escape calls Disconnect only while a connection is running.
+        if (Input.GetKeyDown(KeyCode.Escape) && NetMgr.isNetworkActive)
         {
             Disconnect();
         }

@@ -51,7 +51,7 @@ public class Enemy1Script : NetworkBehaviour {
 		GameObject explosion2 = Instantiate (explosion) as GameObject;
 		explosion2.transform.position = this.gameObject.transform.position;
 		NetworkServer.Spawn (explosion2);
-		StartCoroutine (DestroyExplosion (explosion2));
+		NetworkManager.singleton.StartCoroutine (DestroyExplosion (explosion2));
 		Destroy (this.gameObject);	
 	}
 

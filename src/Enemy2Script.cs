@@ -75,8 +75,9 @@ public class Enemy2Script : NetworkBehaviour
         var boom = Instantiate(explosion);
         boom.transform.position = this.gameObject.transform.position;
         NetworkServer.Spawn(boom);
-        // The spawned explosion is removed from all clients after 3 seconds.
-        StartCoroutine(DestroyExplosion(boom));
+        // The spawned explosion is removed from all clients after 3 seconds; the network manager
+        // runs the wait, as this enemy is destroyed right after.
+        NetworkManager.singleton.StartCoroutine(DestroyExplosion(boom));
     }
 
     [Server]

@@ -29,7 +29,7 @@ public class Enemy_Health : NetworkBehaviour {
 		GameObject explosion2 = Instantiate (explosion) as GameObject;
 		explosion2.transform.position = this.gameObject.transform.position;
 		NetworkServer.Spawn (explosion2);
-		StartCoroutine (DestroyExplosion (explosion2));
+		NetworkManager.singleton.StartCoroutine (DestroyExplosion (explosion2));
 	}
 
 	[ServerAttribute]

@@ -28,8 +28,6 @@ public class ItemBlock : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D col)
     {
-        // A bullet hit can trigger this again, because the trigger stays active after the block is
-        // hidden.
         if (col.tag == "Bullet" || col.name == "multiBullet(Clone)")
         {
             seSource.PlayOneShot(seClip);
@@ -39,8 +37,10 @@ public class ItemBlock : MonoBehaviour
             Instantiate(item, new Vector3(transform.position.x,transform.position.y+2,-7), transform.rotation);
             Instantiate(item, new Vector3(transform.position.x +2,transform.position.y+2,-7), transform.rotation);
             Instantiate(item, new Vector3(transform.position.x -2,transform.position.y+2,-7), transform.rotation);
-            // A zero scale hides the block and marks it for removal in Update.
+            // A zero scale hides the block and marks it for removal in Update; with its collider
+            // off, a second bullet makes no more items.
             transform.localScale = new Vector3(0, 0, 1);
+            GetComponent<Collider2D>().enabled = false;
             
         }
     }

@@ -222,14 +222,17 @@ public class Player : NetworkBehaviour
              }
 
         // This flag is set by wake() after a warp. On the next frame it moves the player to the
-        // warp exit and puts the camera 1 unit ahead, at x=83. It is then reset, so the move
-        // happens only once per warp.
+        // warp exit and, for the local player, puts the camera 1 unit ahead, at x=83. It is then
+        // reset, so the move happens only once per warp.
         if (expansionPlayer == 1)
         {
             transform.position = new Vector3(82, 1, -5);
-            Vector3 temp = mainCamera.transform.position;
-            temp.x = transform.position.x + 1;
-            mainCamera.transform.position = temp;
+            if (isLocalPlayer)
+            {
+                Vector3 temp = mainCamera.transform.position;
+                temp.x = transform.position.x + 1;
+                mainCamera.transform.position = temp;
+            }
             expansionPlayer = 0;
         }
 
@@ -695,6 +698,10 @@ public class Player : NetworkBehaviour
     {
         //UniqueIDが一致した敵を動かす   
         GameObject go = GameObject.Find(uniqueID);
+        if (go == null)
+        {
+            return;
+        }
         go.GetComponent<EnemyWalk>()._isRendered = true;
     }
 
@@ -802,6 +809,7 @@ public class Player : NetworkBehaviour
         // Truncating the x scale gives -1 or 1, which tells the bullet which way to fly.
         b.GetComponent<BulletScript>().playerScaleX = (int)transform.localScale.x;
         b.GetComponent<BulletScript>().playerBulletType = bulletType;
+        b.GetComponent<BulletScript>().player = gameObject;
 
         NetworkServer.Spawn(b);
 

@@ -21,9 +21,18 @@ public class ipadd : MonoBehaviour
     private string GetIPAddr()
     {
         // Blocks the calling thread until the external service answers, and the reply text is
-        // shown exactly as received.
-        WebClient wc = new WebClient();
-        string message = wc.DownloadString("http://icanhazip.com");
-        return message;
+        // shown exactly as received; when it cannot be reached, the address is left empty.
+        using (WebClient wc = new WebClient())
+        {
+            string message = "";
+            try
+            {
+                message = wc.DownloadString("http://icanhazip.com");
+            }
+            catch (WebException)
+            {
+            }
+            return message;
+        }
     }
 }

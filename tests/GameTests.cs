@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -14,6 +15,8 @@ public class GameTests
 	{
 		Level level = Play.Build();
 		NetworkManager manager = NetworkManager.singleton;
+		Play.Press("escape");
+		Assert.Equal("Client,Host,Server,InputField", Shown());
 		level.Menu.StartHost();
 		Engine.Step();
 		Assert.Equal(7777, manager.networkPort);
@@ -90,6 +93,11 @@ public class GameTests
 	{
 		Play.Build();
 		Assert.Equal("IP:127.0.0.1\n", GameObject.Find("Canvas/IPAddr").GetComponent<Text>().text);
+		IWebProxy echo = WebRequest.DefaultWebProxy;
+		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+		Play.Build();
+		WebRequest.DefaultWebProxy = echo;
+		Assert.Equal("IP:", GameObject.Find("Canvas/IPAddr").GetComponent<Text>().text);
 	}
 
 	[Fact]

@@ -85,6 +85,7 @@ static class Play
 		BulletScript bullet = UnityEngine.Object.Instantiate(player.bullet, new Vector3(x, y, 0), new Quaternion()).GetComponent<BulletScript>();
 		bullet.playerScaleX = 1;
 		bullet.playerBulletType = type;
+		bullet.player = player.gameObject;
 		return bullet;
 	}
 

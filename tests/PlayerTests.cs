@@ -62,7 +62,7 @@ public class PlayerTests
 	public void ShotFliesTheWayThePlayerFacesAndGrowsWithPlayersTouching()
 	{
 		Player player = Play.Host();
-		Play.Join("Player2", 0);
+		Player second = Play.Join("Player2", 0);
 		Play.Press("left");
 		Play.Press("x");
 		GameObject bullet = GameObject.Find("Bullet(Clone)");
@@ -74,6 +74,11 @@ public class PlayerTests
 		Assert.Equal(LayerMask.NameToLayer("BigBullet"), bullet.layer);
 		Play.Steps(70);
 		Assert.True(bullet == null);
+		Assert.Equal(2, player.bulletCount);
+		// The other player's shot comes back to that player.
+		Play.Command(second, "CmdShot");
+		Play.Steps(71);
+		Assert.Equal(2, second.bulletCount);
 		Assert.Equal(2, player.bulletCount);
 	}
 
@@ -163,6 +168,12 @@ public class PlayerTests
 		DebugGoal goal = warp.AddComponent<DebugGoal>();
 		goal.seSource = warp.AddComponent<AudioSource>();
 		goal.seClip = Level.Clip(1);
+		// Another player's warp leaves this player's camera where it is.
+		Player other = Play.Join("Player2", 30);
+		Play.Touch(other, warp);
+		Play.Steps(45);
+		Assert.Equal(82, other.transform.position.x);
+		Assert.Equal(1, Play.Level.Camera.transform.position.x);
 		Play.Touch(player, warp);
 		Assert.False(player.GetComponent<Renderer>().enabled);
 		Assert.True(goal.seSource.isPlaying);
@@ -238,10 +249,12 @@ public class PlayerTests
 		Player player = Play.Host();
 		Transform camera = Play.Level.Camera.transform;
 		camera.gameObject.AddComponent<CameraScript>();
+		camera.position = new Vector3(1, 3, -10);
 		player.transform.position = new Vector3(10, 2, 0);
 		Engine.Step();
 		Assert.Equal(player.transform.position.x, camera.position.x);
 		Assert.Equal(player.transform.position.y, camera.position.y);
+		Assert.Equal(-10, camera.position.z);
 		player.transform.position = new Vector3(-5, 0, 0);
 		Engine.Step();
 		Assert.Equal(-5, camera.position.x);

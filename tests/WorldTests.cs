@@ -26,6 +26,14 @@ public class WorldTests
 		Assert.Equal(150, health.health);
 		Play.Command(big, "CmdEnemyDamage", "EnemyB1", 50);
 		Assert.Equal(150, health.health);
+		// The server removes the explosion after 3 s, though its sound goes on.
+		health.explosion.GetComponent<AudioSource>().clip = Level.Clip(5);
+		Play.Bullet(player, 2, 15.5f);
+		Play.Steps(2);
+		GameObject explosion = GameObject.Find("Explosion(Clone)");
+		Assert.True(health == null && explosion != null);
+		Play.Steps(150);
+		Assert.True(explosion == null);
 	}
 
 	[Fact]
@@ -34,6 +42,8 @@ public class WorldTests
 		Player player = Play.Host();
 		EnemyB enemyB = GameObject.Find("EnemyB1").GetComponent<EnemyB>();
 		GameObject explosion = enemyB.GetComponent<Enemy_Health>().explosion;
+		// A sound longer than the 3 s after which the server removes a spawned explosion.
+		explosion.GetComponent<AudioSource>().clip = Level.Clip(5);
 		enemyB.GetComponent<Enemy_Health>().health = 300;
 		GameObject enemy1 = Play.Box("Enemy1", 30, "Enemy"), enemy2 = Play.Box("Enemy2", 34, "Enemy"), enemy3 = Play.Box("Enemy3", 38, "Enemy");
 		enemy1.AddComponent<Enemy1Script>().explosion = explosion;
@@ -52,6 +62,9 @@ public class WorldTests
 		Play.Steps(2);
 		Assert.True(enemy2 == null && enemy3 == null);
 		Assert.Equal(2, Play.Count("Explosion(Clone)"));
+		// Enemy3's explosion is not spawned, so it stays until its sound ends.
+		Play.Steps(150);
+		Assert.Equal(1, Play.Count("counted Explosion(Clone)"));
 	}
 
 	[Fact]
@@ -87,6 +100,7 @@ public class WorldTests
 		Play.Bullet(player, 0, 3.5f, 2.5f);
 		Play.Steps(2);
 		Assert.Equal(0, block.transform.localScale.x);
+		Assert.False(block.GetComponent<BoxCollider2D>().enabled);
 		Assert.True(block.GetComponent<ItemBlock>().seSource.isPlaying);
 		Assert.Equal(4, Play.Count("Item(Clone)"));
 		Play.Steps(25);
