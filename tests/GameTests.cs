@@ -5,7 +5,7 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1, 2, 18, 19 and 20: the menu, players joining, markers, the IP address and F9.
+// The menu, players joining, markers, the IP address and F9.
 public class GameTests
 {
 	static string Shown() => string.Join(",", new[] { "Client", "Host", "Server", "InputField", "DC" }.Where(n => GameObject.Find("Menu/" + n) != null));

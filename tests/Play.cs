@@ -9,7 +9,7 @@ using Xunit;
 // The scene is static state: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The host's part for the tests: the example level, frames, and what a job starts with.
+// The host's part for the tests: the example level, frames, and what a test starts with.
 static class Play
 {
 	public static Level Level;

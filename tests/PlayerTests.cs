@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 3, 4, 5, 7, 8, 14, 15, 16 and 17: what the local player does and what befalls it.
+// What the local player does and what befalls it.
 public class PlayerTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 9, 10, 11, 12 and 13: bullets, enemies, items, switches and moving blocks.
+// Bullets, enemies, items, switches and moving blocks.
 public class WorldTests
 {
 	[Fact]
