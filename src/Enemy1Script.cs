@@ -48,7 +48,7 @@ public class Enemy1Script : NetworkBehaviour {
 	//爆発エフェクトプレハブ
 	[Command]
 	void CmdEnemyExplosion(){
-		GameObject explosion2 = Instantiate (explosion) as GameObject;
+		GameObject explosion2 = Instantiate (explosion);
 		explosion2.transform.position = this.gameObject.transform.position;
 		NetworkServer.Spawn (explosion2);
 		NetworkManager.singleton.StartCoroutine (DestroyExplosion (explosion2));

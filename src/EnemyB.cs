@@ -61,7 +61,7 @@ public class EnemyB : NetworkBehaviour {
 	//爆発エフェクトプレハブ
 	[Command]
 	void CmdEnemyExplosion(){
-		GameObject explosion2 = Instantiate (explosion) as GameObject;
+		GameObject explosion2 = Instantiate (explosion);
 		explosion2.transform.position = this.gameObject.transform.position;
 		NetworkServer.Spawn (explosion2);
 		StartCoroutine (DestroyExplosion (explosion2));

@@ -113,8 +113,8 @@ public class Player : NetworkBehaviour
 
         // The ±0.1 dead zone keeps small vertical jitter while standing from switching the jump
         // and fall animations on and off.
-        this.isJumping = velocityY > 0.1f ? true : false;
-        this.isFalling = velocityY < -0.1f ? true : false;
+        this.isJumping = velocityY > 0.1f;
+        this.isFalling = velocityY < -0.1f;
 
         this.anim.SetBool("isJumping", this.isJumping);
         this.anim.SetBool("isFalling", this.isFalling);
