@@ -17,8 +17,8 @@ public class Player : NetworkBehaviour
     public Rigidbody2D rigidbody2D;
     Animator anim;
     bool isGroundedCenter;
-    bool isGrounded;
-    bool isGrounded2;
+    bool isGroundedRight;
+    bool isGroundedLeft;
     new Renderer renderer;
     public AudioSource seSource;
     public AudioClip seClip;
@@ -83,7 +83,7 @@ public class Player : NetworkBehaviour
         // Start, so these two calls must come before that read.
         playerId = 1;
         playerIdobj = GameObject.Find("GameManager");
-        playerIdobj.GetComponent<id>().pulssId(playerId);
+        playerIdobj.GetComponent<id>().plusId(playerId);
         playerIdobj.GetComponent<UI>().transformId(transform.position.x);
 
         GameObject.Find("MultiLife1").GetComponent<txstMulti>().txstM = true;
@@ -155,13 +155,13 @@ public class Player : NetworkBehaviour
                         this.groundLayer
                     );
 
-                    this.isGrounded = Physics2D.Linecast(
+                    this.isGroundedRight = Physics2D.Linecast(
                         this.transform.position + this.transform.up * 1f,
                         this.transform.position - this.transform.up * 0.05f + this.transform.right * 1f,
                         this.groundLayer
                     );
 
-                    this.isGrounded2 = Physics2D.Linecast(
+                    this.isGroundedLeft = Physics2D.Linecast(
                         this.transform.position + this.transform.up * 1f,
                         this.transform.position - this.transform.up * 0.05f - this.transform.right * 1f,
                         this.groundLayer
@@ -177,7 +177,7 @@ public class Player : NetworkBehaviour
                             // jump force.
                             if (Input.GetKeyDown("z") && isJumping == false)
                             {
-                                if (this.isGrounded || this.isGrounded2 || this.isGroundedCenter == true)
+                                if (this.isGroundedRight || this.isGroundedLeft || this.isGroundedCenter == true)
                                 {
                                     this.anim.SetBool("Dash", false);
                                     this.anim.SetTrigger("Jump");
@@ -185,15 +185,15 @@ public class Player : NetworkBehaviour
                                     // seeing the player as grounded in the same frame it leaves
                                     // the ground.
                                     isGroundedCenter = false;
-                                    isGrounded = false;
-                                    isGrounded2 = false;
+                                    isGroundedRight = false;
+                                    isGroundedLeft = false;
                                     this.rigidbody2D.AddForce(Vector2.up * this.jumpPower);
                                     seSource.PlayOneShot(seClip2);
 
                                 }
                             }
                         }
-                        if (isGrounded || isGrounded2 || isGroundedCenter == true)
+                        if (isGroundedRight || isGroundedLeft || isGroundedCenter == true)
                         {
                              anim.SetBool("Jump", false);
                         }
@@ -311,13 +311,13 @@ public class Player : NetworkBehaviour
                 }
                 else
                 {
-                    if (isGrounded == true)
+                    if (isGroundedRight == true)
                     {
                         this.anim.SetBool("Dash", false);
                         this.anim.SetTrigger("Jump");
                         isGroundedCenter = false;
-                        isGrounded = false;
-                        isGrounded2 = false;
+                        isGroundedRight = false;
+                        isGroundedLeft = false;
                         this.rigidbody2D.AddForce(Vector2.up * this.jumpPower);
                     }
                 }
@@ -453,7 +453,7 @@ public class Player : NetworkBehaviour
         {
             string name = col.transform.name;
 
-            CmdPlayerPosition2(name);
+            HidePlayerMarkers(name);
         }
     }
 
@@ -466,7 +466,7 @@ public class Player : NetworkBehaviour
         {
             string name = other.transform.name;
 
-            CmdPlayerPosition(name);
+            ShowPlayerMarker(name);
             Debug.Log("離れたzzs");
         }
     }
@@ -478,17 +478,17 @@ public class Player : NetworkBehaviour
     /// more than 10 units to the right. At 10 units or less, no marker is shown. The other player's
     /// id selects the marker set, and only ids 1 to 4 have one.
     /// </summary>
-    void CmdPlayerPosition(string uniqueID)
+    void ShowPlayerMarker(string uniqueID)
     {
         
 
             if (isLocalPlayer)
             {
-                int id2;
+                int otherId;
                 GameObject obj = GameObject.Find(uniqueID);
-                id2 = obj.GetComponent<Player>().id;
+                otherId = obj.GetComponent<Player>().id;
 
-                if (id2 == 1)
+                if (otherId == 1)
                 {
 
                     if (obj.transform.position.x < transform.position.x)
@@ -504,7 +504,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 1)
+                if (otherId == 1)
                 {
                     if (obj.transform.position.x > transform.position.x)
                     {
@@ -519,7 +519,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 2)
+                if (otherId == 2)
                 {
                     if (obj.transform.position.x < transform.position.x)
                     {
@@ -534,7 +534,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 2)
+                if (otherId == 2)
                 {
                     if (obj.transform.position.x > transform.position.x)
                     {
@@ -549,7 +549,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 3)
+                if (otherId == 3)
                 {
                     if (obj.transform.position.x < transform.position.x)
                     {
@@ -564,7 +564,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 3)
+                if (otherId == 3)
                 {
                     if (obj.transform.position.x > transform.position.x)
                     {
@@ -579,7 +579,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 4)
+                if (otherId == 4)
                 {
                     if (obj.transform.position.x < transform.position.x)
                     {
@@ -594,7 +594,7 @@ public class Player : NetworkBehaviour
                     }
                 }
 
-                if (id2 == 4)
+                if (otherId == 4)
                 {
                     if (obj.transform.position.x > transform.position.x)
                     {
@@ -617,17 +617,17 @@ public class Player : NetworkBehaviour
     /// Runs when another player enters the trigger. It hides both the left and right markers for
     /// that player's id. Ids outside 1 to 4 change nothing.
     /// </summary>
-    void CmdPlayerPosition2(string uniqueID)
+    void HidePlayerMarkers(string uniqueID)
     {
 
-        int id2;
+        int otherId;
         // The collider's object name is used as the lookup key, so each player object needs a
         // unique name in the scene.
         GameObject obj = GameObject.Find(uniqueID);
-        id2 = obj.GetComponent<Player>().id;
+        otherId = obj.GetComponent<Player>().id;
 
 
-        if (id2 == 1)
+        if (otherId == 1)
         {
             Renderer[] childRenderers = onePlayer.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -635,7 +635,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 1)
+        if (otherId == 1)
         {
             Renderer[] childRenderers = onePlayer2.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -643,7 +643,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 2)
+        if (otherId == 2)
         {
             Renderer[] childRenderers = twoPlayer.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -651,7 +651,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 2)
+        if (otherId == 2)
         {
             Renderer[] childRenderers = twoPlayer2.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -659,7 +659,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 3)
+        if (otherId == 3)
         {
             Renderer[] childRenderers = threePlayer.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -667,7 +667,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 3)
+        if (otherId == 3)
         {
             Renderer[] childRenderers = threePlayer2.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -675,7 +675,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 4)
+        if (otherId == 4)
         {
             Renderer[] childRenderers = fourPlayer.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
@@ -683,7 +683,7 @@ public class Player : NetworkBehaviour
                 childRenderer.enabled = false;
             }
         }
-        if (id2 == 4)
+        if (otherId == 4)
         {
             Renderer[] childRenderers = fourPlayer2.GetComponentsInChildren<Renderer>();
             foreach (var childRenderer in childRenderers)
