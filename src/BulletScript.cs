@@ -110,13 +110,13 @@ public class BulletScript : NetworkBehaviour
         }
 
         // The enemy is looked up by name, so EnemyB names must be unique.
-        GameObject unitNumberID = GameObject.Find(uniqueID);
-        if(unitNumberID == null || unitNumberID.tag != "EnemyB")
+        GameObject enemy = GameObject.Find(uniqueID);
+        if(enemy == null || enemy.tag != "EnemyB")
         {
             return;
         }
 
-        Enemy_Health enemyHealth = unitNumberID.GetComponent<Enemy_Health>();
+        Enemy_Health enemyHealth = enemy.GetComponent<Enemy_Health>();
         if(enemyHealth == null)
         {
             return;

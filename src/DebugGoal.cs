@@ -7,7 +7,7 @@ public class DebugGoal : MonoBehaviour
 
     public int expansionPlayer;
     public int expansion = 2;  //１で拡大する、０で縮小する,2の時は何もしない。
-    private float f = 1f;
+    private float scale = 1f;
 
     public AudioSource seSource;
     public AudioClip seClip;
@@ -26,29 +26,29 @@ public class DebugGoal : MonoBehaviour
         transform.rotation = Quaternion.Euler(0, 0, rotateAngle); //Quaternionを使ってオブジェクトを回転
 
         //拡大
-        if(expansion == 1 && f <= 3f && expansion != 0)
+        if(expansion == 1 && scale <= 3f && expansion != 0)
         {
             // Grows 0.1 per frame, not per second, so 1 to 3 takes about 20 frames.
-            f += 0.1f;
-            transform.localScale = new Vector2(f, f);
+            scale += 0.1f;
+            transform.localScale = new Vector2(scale, scale);
         }
 
         //3以上なら終了する。
-        if(f >= 3f)
+        if(scale >= 3f)
         {
             // The shrink check below then runs in this same frame.
             expansion = 0;
         }
 
         //縮小
-        if(expansion == 0 && f <= 3.1f)
+        if(expansion == 0 && scale <= 3.1f)
         {
-            f -= 0.1f;
-            transform.localScale = new Vector2(f, f);
+            scale -= 0.1f;
+            transform.localScale = new Vector2(scale, scale);
         }
 
-        //f <= 1になったら
-        if (f <= 1f)
+        //scale <= 1になったら
+        if (scale <= 1f)
         {
             // Back at 1 the goal idles off the Warp layer.
             expansion = 2;

@@ -34,7 +34,7 @@ public class IDManager : NetworkBehaviour
 
         MainSpriteRenderer = this.gameObject.GetComponent<SpriteRenderer>();
 
-        ChangeStateToHold();
+        ChangeSprite();
 
         // The player number is read once from the id component on the GameManager object.
         id = GameObject.Find("GameManager").GetComponent<id>().idPlyer;
@@ -63,7 +63,7 @@ public class IDManager : NetworkBehaviour
     /// The checks run in increasing order so the highest one met wins, for example idPlyer 3 shows
     /// third.
     /// </summary>
-    void ChangeStateToHold()
+    void ChangeSprite()
     {
 
 

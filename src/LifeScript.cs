@@ -23,7 +23,7 @@ public class LifeScript : NetworkBehaviour {
 	[Command]
 	public void CmdLifeUp(string uniqueID,int hp){
 		GameObject selfObj = GameObject.Find(uniqueID);
-		selfObj.GetComponent<Player_Health> ().DeductHealth2 (hp);
+		selfObj.GetComponent<Player_Health> ().AddHealth (hp);
 	}
 
 }

@@ -17,7 +17,7 @@ public class Player_Health : NetworkBehaviour
     }
 
     // 回復する
-    public void DeductHealth2(int hp)
+    public void AddHealth(int hp)
     {
         health += hp;
     }
